@@ -132,6 +132,7 @@ namespace WeltaTra.ClientTCP
             btnConectar.UseVisualStyleBackColor = true;
             btnConectar.Click += new EventHandler(btnConectar_Click);
             btnEnviar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnEnviar.Enabled = false;
             btnEnviar.Location = new System.Drawing.Point(693, 388);
             btnEnviar.Name = "btnEnviar";
             btnEnviar.Size = new System.Drawing.Size(75, 23);

@@ -87,7 +87,7 @@ namespace WeltaTra.ServerTCP.Model
         private async Task<ReturnResult> CapturarFrequenciaCardiacaCompleta(string message, string ipPort)
         {
             var pulseira = _connections[ipPort].Pulseira;
-            var mensagemCortada = message.Split(',');
+            var mensagemCortada = message.Replace("#", "").Split(',');
             var monitoramento = new MonitoramentoDto() {
                 FrequenciaCardiaca = Convert.ToInt32(mensagemCortada[1]),
                 Sistolica = Convert.ToInt32(mensagemCortada[2]),
@@ -272,7 +272,7 @@ namespace WeltaTra.ServerTCP.Model
                 Status = StatusComando.Sucesso,
                 Imei = _pulseira.Imei,
                 IpPort = ipPort,
-                CommandResponse = $"{MensagemHelper.ResponseMensagemDeAudio}#"
+                CommandResponse = MensagemHelper.ResponseMensagemDeAudio
             };
         }
 

@@ -17,7 +17,7 @@ namespace WeltaTra.ServerTCP.Model
 
         public async Task<ReturnResult> DefinirComando(string message, string ipPort)
         {
-            var command = new ReturnResult { Status = Domain.Enums.StatusComando.Erro, IpPort = ipPort, CommandResponse = $"Erro: Comando Invalido: {message}" };
+            var command = new ReturnResult { Status = StatusComando.Erro, IpPort = ipPort, CommandResponse = $"Erro: Comando Invalido: {message}" };
 
             var codeCommand = message.Substring(2, 2);
 

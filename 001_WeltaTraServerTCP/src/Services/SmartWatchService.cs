@@ -15,7 +15,7 @@ namespace WeltaTra.ServerTCP.Services
     public class SmartWatchService
     {
         SimpleTcpServer server;
-        private SmartWatchMediator smartWatch;
+        private SmartWatch smartWatch;
 
         private static readonly Dictionary<string, DataSmartWatch> _connections = new Dictionary<string, DataSmartWatch>();
 
@@ -24,7 +24,7 @@ namespace WeltaTra.ServerTCP.Services
 
         public SmartWatchService(string ipport)
         {
-            smartWatch = new SmartWatchMediator(_connections);
+            smartWatch = new SmartWatch(_connections);
 
             server = new SimpleTcpServer(ipport);
             server.Events.ClientDisconnected += Events_ClientDisconnected;
@@ -63,7 +63,7 @@ namespace WeltaTra.ServerTCP.Services
 
                 result = await smartWatch.DefinirComando(message, e.IpPort);
 
-                if (result.Status == Domain.Enums.StatusComando.Erro)
+                if (result.Status == StatusComando.Erro)
                 {
                     EventLog($"IpPort: {e.IpPort} =>{result.CommandResponse} {Environment.NewLine} >> {message} {Environment.NewLine}");
 
