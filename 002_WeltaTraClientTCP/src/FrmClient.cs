@@ -30,6 +30,7 @@ namespace WeltaTra.ClientTCP
         {
             try
             {
+                client?.Dispose();
                 client = new SimpleTcpClient(txtHost.Text);
                 client.Events.Connected += Events_Connected;
                 client.Events.DataReceived += Events_DataReceived;

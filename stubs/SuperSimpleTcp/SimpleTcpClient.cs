@@ -1,10 +1,11 @@
 // Replacement for the SuperSimpleTcp library (not served here): only the members that the
 // WeltaTra client calls, over System.Net.Sockets.
+using System;
 using System.Net.Sockets;
 
 namespace SuperSimpleTcp
 {
-    public class SimpleTcpClient
+    public class SimpleTcpClient : IDisposable
     {
         private readonly string _ipPort;
         private readonly string _host;
@@ -41,6 +42,14 @@ namespace SuperSimpleTcp
         public void Send(byte[] data)
         {
             _tcp.GetStream().Write(data, 0, data.Length);
+        }
+
+        /// <summary>
+        /// Closes the connection; a connected client then raises Disconnected.
+        /// </summary>
+        public void Dispose()
+        {
+            _tcp?.Close();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
@@ -33,6 +34,8 @@ namespace WeltaTra.Tests
 
         public Ambiente()
         {
+            // As on a Brazilian machine, where ',' is the decimal separator and '.' groups digits.
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
             Api.Iniciar();
             Assert.True(NovoServico(Porta, Log).Start().Result);
         }

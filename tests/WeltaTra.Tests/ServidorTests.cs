@@ -197,6 +197,7 @@ namespace WeltaTra.Tests
                 var alarme = _ambiente.Registro("Alarmes", antes);
                 Assert.Equal(1, (int)alarme["TipoDeAlarme"]);
                 Assert.Equal(_ambiente.Registro("Localizacoes", antes)["Latitude"], alarme["Localizacao"]["Latitude"]);
+                Assert.Equal(323.87m, (decimal)alarme["Localizacao"]["Angulo"]);
 
                 antes = _ambiente.Api.Registros.Count;
                 Assert.Equal("IWBP10#", relogio.Trocar(Alarme.Replace(",01,", ",00,")));

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -11,9 +11,9 @@ namespace WeltaTra.ServerTCP.Model
     /// </summary>
     public class CommandServer : ICommand
     {
-        private readonly Dictionary<string, DataSmartWatch> _connections;
+        private readonly ConcurrentDictionary<string, DataSmartWatch> _connections;
 
-        public CommandServer(Dictionary<string, DataSmartWatch> connections)
+        public CommandServer(ConcurrentDictionary<string, DataSmartWatch> connections)
         {
             _connections = connections;
         }
@@ -68,7 +68,7 @@ namespace WeltaTra.ServerTCP.Model
             }
             else
             {
-                _connections.Add(smartWatch.IpPort, smartWatch);
+                _connections.TryAdd(smartWatch.IpPort, smartWatch);
             }
 
             // The original message is echoed back so the caller can relay it to IpPort.

@@ -5,6 +5,7 @@ using WeltaTra.Domain.Helpers;
 using WeltaTra.ServerTCP.Helpers;
 using WeltaTra.ServerTCP.Services;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
@@ -16,9 +17,9 @@ namespace WeltaTra.ServerTCP.Model
 {
     public class CommandSmartWatch : ICommand
     {
-        readonly Dictionary<string, DataSmartWatch> _connections;
+        readonly ConcurrentDictionary<string, DataSmartWatch> _connections;
 
-        public CommandSmartWatch(Dictionary<string, DataSmartWatch> connections)
+        public CommandSmartWatch(ConcurrentDictionary<string, DataSmartWatch> connections)
         {
             _connections = connections;
         }
@@ -72,8 +73,8 @@ namespace WeltaTra.ServerTCP.Model
             var _pulseira = _connections[ipPort].Pulseira;
             var mensagemCortada = message.Replace("#", "").Split(',');
 
-            var bodyTemperatura = Convert.ToDecimal(mensagemCortada[1]);
-            var ambienteTemperatura = Convert.ToDecimal(mensagemCortada[2]);
+            var bodyTemperatura = Convert.ToDecimal(mensagemCortada[1], CultureInfo.InvariantCulture);
+            var ambienteTemperatura = Convert.ToDecimal(mensagemCortada[2], CultureInfo.InvariantCulture);
 
             return new ReturnResult
             {
@@ -93,7 +94,7 @@ namespace WeltaTra.ServerTCP.Model
                 Sistolica = Convert.ToInt32(mensagemCortada[2]),
                 Diastolica = Convert.ToInt32(mensagemCortada[3]),
                 Saturacao = Convert.ToInt32(mensagemCortada[4]),
-                AcucarNoSangue = Convert.ToDecimal(mensagemCortada[5]),
+                AcucarNoSangue = Convert.ToDecimal(mensagemCortada[5], CultureInfo.InvariantCulture),
                 Pulseira = pulseira
             };
 
@@ -191,8 +192,8 @@ namespace WeltaTra.ServerTCP.Model
                     DataAparelho = dataHoraAparelho,
                     Latitude = mensagemCortada[0].Substring(13, 10),
                     Longitude = mensagemCortada[0].Substring(23, 11),
-                    Velocidade = Convert.ToDecimal(mensagemCortada[0].Substring(34, 5)),
-                    Angulo = Convert.ToDecimal(mensagemCortada[0].Substring(45, 6)),
+                    Velocidade = Convert.ToDecimal(mensagemCortada[0].Substring(34, 5), CultureInfo.InvariantCulture),
+                    Angulo = Convert.ToDecimal(mensagemCortada[0].Substring(45, 6), CultureInfo.InvariantCulture),
                     Pulseira = pulseira,
                 };
 
@@ -393,8 +394,8 @@ namespace WeltaTra.ServerTCP.Model
                     DataAparelho = dataHoraAparelho,
                     Latitude = message.Substring(13, 10),
                     Longitude = message.Substring(23, 11),
-                    Velocidade = Convert.ToDecimal(message.Substring(34, 5)),
-                    Angulo = Convert.ToDecimal(message.Substring(45, 6)),
+                    Velocidade = Convert.ToDecimal(message.Substring(34, 5), CultureInfo.InvariantCulture),
+                    Angulo = Convert.ToDecimal(message.Substring(45, 6), CultureInfo.InvariantCulture),
                     Pulseira = pulseira,
                 };
 
@@ -455,9 +456,9 @@ namespace WeltaTra.ServerTCP.Model
             {
                 var smartWAtchExisting = _connections.Values.Where(x => x.Pulseira.Imei == imei).FirstOrDefault();
                 if (smartWAtchExisting != null)
-                    _connections.Remove(smartWAtchExisting.IpPort);
+                    _connections.TryRemove(smartWAtchExisting.IpPort, out _);
 
-                _connections.Add(ipPort, dataConnection);
+                _connections.TryAdd(ipPort, dataConnection);
             }
 
             return new ReturnResult

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading.Tasks;
 
 namespace WeltaTra.ServerTCP.Model
@@ -11,7 +11,7 @@ namespace WeltaTra.ServerTCP.Model
         private readonly ICommand _commandSmartWatch;
         private readonly ICommand _commandServer;
 
-        public SmartWatch(Dictionary<string, DataSmartWatch> connections)
+        public SmartWatch(ConcurrentDictionary<string, DataSmartWatch> connections)
         {
             _commandSmartWatch = new CommandSmartWatch(connections);
             _commandServer = new CommandServer(connections);

@@ -1,5 +1,5 @@
 using WeltaTra.ServerTCP.Helpers;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading.Tasks;
 
 namespace WeltaTra.ServerTCP.Model
@@ -9,7 +9,7 @@ namespace WeltaTra.ServerTCP.Model
         private readonly ICommand _commandSmartWatch;
         private readonly ICommand _commandServer;
 
-        public SmartWatchMediator(Dictionary<string, DataSmartWatch> connections)
+        public SmartWatchMediator(ConcurrentDictionary<string, DataSmartWatch> connections)
         {
             _commandSmartWatch = new CommandSmartWatch(connections);
             _commandServer = new CommandServer(connections);
@@ -18,6 +18,9 @@ namespace WeltaTra.ServerTCP.Model
         public async Task<ReturnResult> DefinirComando(string message, string ipPort)
         {
             var command = new ReturnResult { Status = StatusComando.Erro, IpPort = ipPort, CommandResponse = $"Erro: Comando Invalido: {message}" };
+
+            if (message == null || message.Length < 4)
+                return command;
 
             var codeCommand = message.Substring(2, 2);
 

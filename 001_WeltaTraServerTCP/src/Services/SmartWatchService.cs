@@ -3,7 +3,7 @@ using WeltaTra.ServerTCP.Helpers;
 using WeltaTra.ServerTCP.Model;
 using SuperSimpleTcp;
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Data;
 using System.Linq;
 using System.Net.Http;
@@ -17,7 +17,7 @@ namespace WeltaTra.ServerTCP.Services
         SimpleTcpServer server;
         private SmartWatch smartWatch;
 
-        private static readonly Dictionary<string, DataSmartWatch> _connections = new Dictionary<string, DataSmartWatch>();
+        private static readonly ConcurrentDictionary<string, DataSmartWatch> _connections = new ConcurrentDictionary<string, DataSmartWatch>();
 
         public Action<string> EventLog;
         public Action<DataTable> ListConnections;
@@ -67,7 +67,7 @@ namespace WeltaTra.ServerTCP.Services
                 {
                     EventLog($"IpPort: {e.IpPort} =>{result.CommandResponse} {Environment.NewLine} >> {message} {Environment.NewLine}");
 
-                    if (message.Substring(2, 2) == "BP")
+                    if (message.Length >= 4 && message.Substring(2, 2) == "BP")
                         await server.SendAsync(e.IpPort, result.CommandResponse.GetBytes());
 
                     return;
@@ -113,7 +113,7 @@ namespace WeltaTra.ServerTCP.Services
             EventLog($"{e.IpPort} disconnected {Environment.NewLine}");
 
             if (_connections.ContainsKey(e.IpPort))
-                _connections.Remove(e.IpPort);
+                _connections.TryRemove(e.IpPort, out _);
 
             GetResultsTable();
         }
