@@ -32,25 +32,25 @@ namespace WeltaTra.ServerTCP.Model
 
             switch (codigoComando)
             {
-                case "AP00":
+                case ComandosLeitura.Login:
                     return await RealizarLogin(message, ipPort);
-                case "AP01":
+                case ComandosLeitura.Localizacao:
                     return await CapturarLocalizacao(message, ipPort);
-                case "AP02":
+                case ComandosLeitura.MultiplasBases:
                     return await CapturarMultiplasBases(message, ipPort);
-                case "AP03":
+                case ComandosLeitura.BatimentosCardiacos:
                     return await CapturarBatimentoCardiaco(message, ipPort);
-                case "AP07":
+                case ComandosLeitura.MensagemDeAudio:
                     return await CapturarMensagemDeAudio(message, ipPort);
-                case "AP10":
+                case ComandosLeitura.Alarme:
                     return await CapturarAlarme(message, ipPort);
-                case "AP49":
+                case ComandosLeitura.FrequenciaCardiaca:
                     return await CapturarFrequenciaCardiaca(message, ipPort);
-                case "APHT":
+                case ComandosLeitura.FrequenciaCardiacaEPressaoSanguinea:
                     return await CapturarFrequenciaCardiacaEPressaoSanguinea(message, ipPort);
-                case "APHP":
+                case ComandosLeitura.FrequenciaCardiacaCompleta:
                     return await CapturarFrequenciaCardiacaCompleta(message, ipPort);
-                case "AP50":
+                case ComandosLeitura.Temperatura:
                     return await CapturarTemperatura(message, ipPort);
                 default:
                     if (!_connections.ContainsKey(ipPort))
