@@ -70,7 +70,7 @@ namespace WeltaTra.ServerTCP.Model
 
         private async Task<ReturnResult> CapturarTemperatura(string message, string ipPort)
         {
-            var _pulseira = _connections[ipPort].Pulseira;
+            var pulseira = _connections[ipPort].Pulseira;
             var mensagemCortada = message.Replace("#", "").Split(',');
 
             var bodyTemperatura = Convert.ToDecimal(mensagemCortada[1], CultureInfo.InvariantCulture);
@@ -79,7 +79,7 @@ namespace WeltaTra.ServerTCP.Model
             return new ReturnResult
             {
                 Status = StatusComando.Sucesso,
-                Imei = _pulseira.Imei,
+                Imei = pulseira.Imei,
                 IpPort = ipPort,
                 CommandResponse = MensagemHelper.ResponseTemperatura
             };
@@ -266,12 +266,12 @@ namespace WeltaTra.ServerTCP.Model
 
         private async Task<ReturnResult> CapturarMensagemDeAudio(string message, string ipPort)
         {
-            var _pulseira = _connections[ipPort].Pulseira;
+            var pulseira = _connections[ipPort].Pulseira;
 
             return new ReturnResult
             {
                 Status = StatusComando.Sucesso,
-                Imei = _pulseira.Imei,
+                Imei = pulseira.Imei,
                 IpPort = ipPort,
                 CommandResponse = MensagemHelper.ResponseMensagemDeAudio
             };
@@ -309,30 +309,30 @@ namespace WeltaTra.ServerTCP.Model
         private async Task<ReturnResult> CapturarMultiplasBases(string message, string ipPort)
         {
 
-            var mensagemCorda = message.Split(',');
-            int quantidadeLocalizacaoLBS = Convert.ToInt32(mensagemCorda[3]);
-            string Mcc = mensagemCorda[4];
-            string Mnc = mensagemCorda[5];
+            var mensagemCortada = message.Split(',');
+            int quantidadeLocalizacaoLBS = Convert.ToInt32(mensagemCortada[3]);
+            string Mcc = mensagemCortada[4];
+            string Mnc = mensagemCortada[5];
 
-            int localizacaoo = int.MinValue;
-            string[] localizacaoMaior = null;
+            int maiorSinal = int.MinValue;
+            string[] baseMaisForte = null;
             int i = 6;
 
             for (int j = 1; j <= quantidadeLocalizacaoLBS; j++)
             {
-                string[] ss = mensagemCorda[i].Split('|');
-                int strongestReceived = Convert.ToInt32(ss[2]);
-                if (strongestReceived > localizacaoo)
+                string[] dadosDaBase = mensagemCortada[i].Split('|');
+                int strongestReceived = Convert.ToInt32(dadosDaBase[2]);
+                if (strongestReceived > maiorSinal)
                 {
-                    localizacaoo = strongestReceived;
-                    localizacaoMaior = ss;
+                    maiorSinal = strongestReceived;
+                    baseMaisForte = dadosDaBase;
                 }
                 i += 1;
             }
 
-            var Lac = localizacaoMaior[0];
-            var Cid = localizacaoMaior[1];
-            var StrongestReceived = localizacaoMaior[2];
+            var Lac = baseMaisForte[0];
+            var Cid = baseMaisForte[1];
+            var StrongestReceived = baseMaisForte[2];
 
             var pulseira = _connections[ipPort].Pulseira;
             pulseira.SinalWifi = Convert.ToInt32(StrongestReceived);
@@ -454,9 +454,9 @@ namespace WeltaTra.ServerTCP.Model
                 _connections[ipPort] = dataConnection;
             else
             {
-                var smartWAtchExisting = _connections.Values.Where(x => x.Pulseira.Imei == imei).FirstOrDefault();
-                if (smartWAtchExisting != null)
-                    _connections.TryRemove(smartWAtchExisting.IpPort, out _);
+                var smartWatchExisting = _connections.Values.Where(x => x.Pulseira.Imei == imei).FirstOrDefault();
+                if (smartWatchExisting != null)
+                    _connections.TryRemove(smartWatchExisting.IpPort, out _);
 
                 _connections.TryAdd(ipPort, dataConnection);
             }
@@ -488,24 +488,24 @@ namespace WeltaTra.ServerTCP.Model
 
             var serverLogService = new ServerLogService();
 
-            var text = new ServerLogDto
+            var serverLog = new ServerLogDto
             {
                 TextoLog = log,
                 DataHora = DateTime.Now
             };
 
-            await serverLogService.Post(text);
+            await serverLogService.Post(serverLog);
         }
 
         public async Task TestConnectionAPI()
         {
             var serverLogService = new ServerLogService();
-            var text = new ServerLogDto
+            var serverLog = new ServerLogDto
             {
                 TextoLog = "Teste Conexão API",
                 DataHora = DateTime.Now
             };
-            await serverLogService.Post(text);
+            await serverLogService.Post(serverLog);
 
         }
     }
