@@ -18,7 +18,7 @@ namespace WeltaTra.ServerTCP.Helpers
 
         public static string ResponseMultiplasBases => "IWBP02#";
 
-        public static string ResponseBatimentosCardiaco => "IWBP03#";
+        public static string ResponseBatimentosCardiacos => "IWBP03#";
 
         public static string ResponseMensagemDeAudio => "IWBP07#";
 

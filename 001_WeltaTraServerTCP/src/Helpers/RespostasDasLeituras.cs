@@ -8,7 +8,7 @@ namespace WeltaTra.ServerTCP.Helpers
         public const string Login = "BP00";
         public const string Localizacao = "BP01";
         public const string MultiplasBases = "BP02";
-        public const string BatimentosCardiaco = "BP03";
+        public const string BatimentosCardiacos = "BP03";
         public const string MensagemDeAudio = "BP07";
         public const string Alarme = "BP10";
         public const string FrequenciaCardiaca = "BP49";

@@ -302,7 +302,7 @@ namespace WeltaTra.ServerTCP.Model
                 Status = StatusComando.Sucesso,
                 Imei = pulseira.Imei,
                 IpPort = ipPort,
-                CommandResponse = MensagemHelper.ResponseBatimentosCardiaco
+                CommandResponse = MensagemHelper.ResponseBatimentosCardiacos
             };
         }
 
