@@ -122,8 +122,8 @@ namespace WeltaTra.ServerTCP.Services
         public void GetResultsTable()
         {
             DataTable results = new DataTable();
-            results.Columns.Add("IpPort".ToString());
-            results.Columns.Add("Imei".ToString());
+            results.Columns.Add("IpPort");
+            results.Columns.Add("Imei");
             foreach (var connection in _connections)
             {
                 var row = results.NewRow();
