@@ -47,8 +47,8 @@ namespace WeltaTra.ClientTCP
 
         private void FrmClient_Load(object sender, EventArgs e)
         {
-            const int num = 5088;
-            this.txtHost.Text = $"{GetLocalIpAddress()}:{num}";
+            const int porta = 5088;
+            this.txtHost.Text = $"{GetLocalIpAddress()}:{porta}";
         }
 
         private void Events_DataReceived(object sender, DataReceivedEventArgs e)
@@ -93,11 +93,11 @@ namespace WeltaTra.ClientTCP
         private static string GetLocalIpAddress()
         {
             IPAddress[] addressList = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
-            foreach (IPAddress iPAddress in addressList)
+            foreach (IPAddress ipAddress in addressList)
             {
-                if (iPAddress.AddressFamily == AddressFamily.InterNetwork)
+                if (ipAddress.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    return iPAddress.ToString();
+                    return ipAddress.ToString();
                 }
             }
             // An empty result happens when the host has no IPv4 address, leaving a host text of
